@@ -145,6 +145,7 @@ public class Sounds : MonoBehaviour
 	public static void Stop( AudioSource source ) 
 	{
 		source.Stop();
+		source.volume = 1f;
 	}
 	
 	public static void Pause( AudioSource source ) 

@@ -173,7 +173,7 @@ public class GameTests
 		Assert.True (Sources ()[0].isPlaying);
 		Play ("Sounds ToggleSFX", "0.6");
 		Assert.All (Sources ().Take (5), s => Assert.False (s.isPlaying));
-		Assert.Equal (0, Sources ()[0].volume);
+		Assert.Equal (1, Sources ()[0].volume);
 		Assert.DoesNotContain ("sound", Play ("GameController Go"));
 	}
 
