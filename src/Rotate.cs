@@ -14,8 +14,8 @@ public class Rotate : MonoBehaviour
 	void Update ()
 	{
 		// Adds 3 degrees per frame, so speed follows frame rate: 180 degrees a second at 60 fps.
-		float x = transform.eulerAngles.z;
-		x += amount;
-		transform.localEulerAngles = new Vector3 (transform.localEulerAngles.x, transform.localEulerAngles.y, x);
+		float angle = transform.eulerAngles.z;
+		angle += amount;
+		transform.localEulerAngles = new Vector3 (transform.localEulerAngles.x, transform.localEulerAngles.y, angle);
 	}
 }
