@@ -199,10 +199,10 @@ public class GameController : MonoBehaviour
 	public void FB()
 	{
 		if (Application.internetReachability != NetworkReachability.NotReachable) {
-			// s is read just before the check, so the difference is about zero and the web page
-			// branch is the one taken.
-			float s = Time.timeSinceLevelLoad;
-			if ((Time.timeSinceLevelLoad - s) <= 1) {
+			// startTime is read just before the check, so the difference is about zero and the web
+			// page branch is the one taken.
+			float startTime = Time.timeSinceLevelLoad;
+			if ((Time.timeSinceLevelLoad - startTime) <= 1) {
 				Application.OpenURL ("https://www.facebook.com/examplestudio");
 			} else {
 				Application.OpenURL ("fb://profile/000000000000000");
